@@ -1,0 +1,56 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+[RequireComponent(typeof(UnityEngine.Animation))]
+[RequireComponent(typeof(WeaponGeneric))]
+[AddComponentMenu("EasyWeapons/WeaponFX/Weapon Animation ")]
+public class mac11animation : UnityEngine.MonoBehaviour
+{
+    public UnityEngine.AnimationClip fireAnimation;
+    public UnityEngine.AnimationClip reloadAnimation;
+
+    private WeaponGeneric weaponScript;
+
+    private WeaponStatus weaponStatus;
+
+    public mac11animation()
+    {
+    }
+
+    public virtual void Start()
+    {
+        weaponScript = (WeaponGeneric)gameObject.GetComponent(typeof(WeaponGeneric));
+    }
+
+    public virtual void Update()
+    {
+        weaponStatus = weaponScript.weaponStatus;
+        if ((bool)animation)
+        {
+            WeaponStatus currentStatus = weaponStatus;
+            if (currentStatus == WeaponStatus.fire)
+            {
+                if ((bool)fireAnimation)
+                {
+                    // Rewinding a clip that is still playing makes rapid shots restart the fire
+                    // animation each time.
+                    if (animation.IsPlaying(fireAnimation.name))
+                    {
+                        animation.Rewind(fireAnimation.name);
+                    }
+
+                    animation.Play(fireAnimation.name);
+                }
+            }
+            else if (currentStatus == WeaponStatus.reload)
+            {
+                animation.Play(reloadAnimation.name);
+            }
+        }
+    }
+
+    public virtual void Main()
+    {
+    }
+}
