@@ -43,9 +43,7 @@ public class mainmenu : MonoBehaviour {
 		if (Physics.Raycast (myRay, out hit) && Input.GetMouseButtonUp (0)) {
 			buttonFunctions (hit);
 		}
-		// GetKey is true every frame the key is held, so these calls can repeat on consecutive
-		// frames.
-		if (Input.GetKey (KeyCode.Escape)) {
+		if (Input.GetKeyDown (KeyCode.Escape)) {
 			Application.Quit();
 			// Separate flag from the launch one, so back-key ads alternate Chartboost and AdMob
 			// independently.
