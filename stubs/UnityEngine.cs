@@ -17,23 +17,21 @@ namespace UnityEngine
         static readonly List<(IEnumerator routine, bool endOfFrame, int frame)> waiting = new List<(IEnumerator, bool, int)>();
         static int frameCount;
 
-        public static GameObject Find(string name) => objects.FirstOrDefault(o => o.name == name);
-
         public static void Frame()
         {
-            foreach (var c in components.ToList().Where(c => !c.started && c.gameObject.activeSelf && !c.gone))
+            foreach (var c in components.ToList().Where(c => !c.started && c.live))
             {
                 c.started = true;
                 c.Call("Start");
             }
-            foreach (var c in components.ToList().Where(c => c.started && c.gameObject.activeSelf && !c.gone))
+            foreach (var c in components.ToList().Where(c => c.started && c.live))
                 c.Call("Update");
             foreach (var w in waiting.ToList().Where(w => w.endOfFrame || w.frame < frameCount))
             {
                 waiting.Remove(w);
                 Run(w.routine);
             }
-            foreach (var body in components.OfType<Rigidbody>().Where(b => b.gameObject.activeSelf && !b.gone))
+            foreach (var body in components.OfType<Rigidbody>().Where(b => b.live))
                 body.transform.position += body.velocity * Time.deltaTime;
             Time.time += Time.deltaTime;
             frameCount++;
@@ -106,7 +104,7 @@ namespace UnityEngine
             components.Add(new Transform { gameObject = this });
         }
 
-        public static GameObject Find(string name) => Engine.Find(name);
+        public static GameObject Find(string name) => Engine.objects.FirstOrDefault(o => o.name == name);
         public GameObject gameObject => this;
         public Transform transform => (Transform)components[0];
         public Rigidbody rigidbody => GetComponent<Rigidbody>();
@@ -143,6 +141,9 @@ namespace UnityEngine
     {
         public GameObject gameObject;
         internal bool started;
+
+        /// <summary>Not destroyed and on an active object: what the frame loop, raycasts and Camera.main see.</summary>
+        internal bool live => gameObject.activeSelf && !gone;
 
         public Transform transform => gameObject.transform;
         public AudioSource audio => GetComponent(typeof(AudioSource)) as AudioSource;
@@ -298,7 +299,7 @@ namespace UnityEngine
         {
             hitInfo = new RaycastHit { distance = distance };
             bool found = false;
-            foreach (var c in Engine.components.OfType<Collider>().Where(c => c.gameObject.activeSelf && !c.gone))
+            foreach (var c in Engine.components.OfType<Collider>().Where(c => c.live))
             {
                 float[] o = { ray.origin.x, ray.origin.y, ray.origin.z }, d = { ray.direction.x, ray.direction.y, ray.direction.z };
                 Vector3 p = c.transform.position, s = c.transform.localScale;
@@ -347,7 +348,7 @@ namespace UnityEngine
         public int pixelWidth => 800;
         public int pixelHeight => 480;
 
-        public static Camera main => Engine.components.OfType<Camera>().FirstOrDefault(c => c.gameObject.activeSelf && !c.gone);
+        public static Camera main => Engine.components.OfType<Camera>().FirstOrDefault(c => c.live);
 
         public Ray ScreenPointToRay(Vector3 position)
         {
