@@ -92,19 +92,31 @@ public class RangeTests : GameTest
         Assert.Equal(90f, shell.transform.rotation.eulerAngles.y);
         Assert.Equal(2f, shell.rigidbody.velocity.z);
 
-        Host.Command("frames 35");
-        Assert.Equal("idle", sound.clip.name);
+        Host.Command("frames 100");
+        Weapon(0).gameObject.GetComponent<WeaponSounds>().forceIdle = true;
+        Host.Command("frames 1");
+        Assert.True(sound.isPlaying && sound.clip.name == "idle");
         Host.Command("reload");
         Assert.Equal("12/2", Ui.primaryAmmoText.text);
         Assert.Equal(WeaponStatus.reload, Weapon(0).weaponStatus);
         Assert.True(sound.isPlaying && sound.clip.name == "reload");
         Assert.True(Playing("mag", "magout"));
+        Host.Command("touch 1");
+        Assert.Equal("12/2", Ui.primaryAmmoText.text);
+        Host.Command("touch 0");
         Host.Command("frames 65");
         Assert.Equal(WeaponStatus.idle, Weapon(0).weaponStatus);
 
         Host.Command("reload");
         Assert.Equal("12/2", Ui.primaryAmmoText.text);
         Assert.Equal(WeaponStatus.idle, Weapon(0).weaponStatus);
+
+        Host.Command("touch 1");
+        Host.Command("touch 0");
+        Host.Command("frames 100");
+        Weapon(0).ForcedReload();
+        Host.Command("touch 1");
+        Assert.Equal("12/1", Ui.primaryAmmoText.text);
     }
 
     [Fact]
@@ -174,6 +186,8 @@ public class RangeTests : GameTest
 
         trace.SetActive(false);
         trace.SetActive(true);
+        Host.Command("frames 7");
+        Assert.Equal(4f, line.GetPosition(1).z);
         Host.Command("frames 1");
         Assert.Equal(2f, line.GetPosition(1).z);
         Host.Command("frames 4");

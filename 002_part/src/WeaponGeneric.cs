@@ -66,12 +66,12 @@ public class WeaponGeneric : UnityEngine.MonoBehaviour
             weaponStatus = WeaponStatus.idle;
         }
 
-        // A pending reload only starts after the current cooldown ends. It then adds ReloadTime to
-        // that cooldown.
+        // A pending reload only starts after the current cooldown ends. It then lasts ReloadTime
+        // from that moment.
         if ((ammo.inReload && !(nextFire >= Time.time)))
         {
             weaponStatus = WeaponStatus.reload;
-            nextFire += ReloadTime;
+            nextFire = (Time.time + ReloadTime);
             ammo.inReload = false;
         }
     }
@@ -83,7 +83,8 @@ public class WeaponGeneric : UnityEngine.MonoBehaviour
             // A persisted flag: set to 1 when a reload starts, 0 when a shot fires.
             PlayerPrefs.SetInt("shellflag", 1);
             weaponStatus = WeaponStatus.reload;
-            nextFire += ReloadTime;
+            // ReloadTime follows a running cooldown, or starts now once it has passed.
+            nextFire = (Math.Max(nextFire, Time.time) + ReloadTime);
             ammo.inReload = false;
         }
 

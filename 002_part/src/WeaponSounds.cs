@@ -37,7 +37,8 @@ public class WeaponSounds : UnityEngine.MonoBehaviour
         if ((bool)audio)
         {
             WeaponStatus currentStatus = weaponStatus;
-            // While idle, the idle clip restarts whenever the source falls silent.
+            // While idle, the idle clip restarts whenever the source falls silent. forceIdle cuts
+            // another clip short for it.
             if (currentStatus == WeaponStatus.idle)
             {
                 if (!audio.isPlaying)
@@ -45,7 +46,7 @@ public class WeaponSounds : UnityEngine.MonoBehaviour
                     audio.clip = idleSound;
                     audio.Play();
                 }
-                else if (forceIdle)
+                else if (forceIdle && audio.clip != idleSound)
                 {
                     audio.Stop();
                 }

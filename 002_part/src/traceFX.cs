@@ -44,7 +44,7 @@ public class TraceFX : UnityEngine.MonoBehaviour
             {
                 z = minZ;
                 gameObject.SetActive(false);
-                // The next delay is counted from this deactivation, not from the next enable.
+                // OnEnable counts the next delay again from the next enable.
                 RemainActivityTime = (Time.time + ActivityTime);
             }
 
@@ -53,11 +53,13 @@ public class TraceFX : UnityEngine.MonoBehaviour
     }
 
     /// <summary>
-    /// Resets the length when re-enabled so each trace grows from minZ.
+    /// Resets the length and the delay when re-enabled so each trace grows from minZ after
+    /// ActivityTime.
     /// </summary>
     public virtual void OnEnable()
     {
         z = minZ;
+        RemainActivityTime = (Time.time + ActivityTime);
     }
 
     public virtual void Main()
