@@ -44,8 +44,6 @@ public class TraceFX : UnityEngine.MonoBehaviour
             {
                 z = minZ;
                 gameObject.SetActive(false);
-                // OnEnable counts the next delay again from the next enable.
-                RemainActivityTime = (Time.time + ActivityTime);
             }
 
             Trace.SetPosition(1, (new UnityEngine.Vector3(0f, 0f, z)));
