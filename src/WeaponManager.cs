@@ -1,7 +1,5 @@
 using System;
 using UnityEngine;
-using UnityScript.Lang;
-using Boo.Lang.Runtime;
 
 /// <summary>
 /// One selectable slot. activationKey and enabled are not read by WeaponManager.
@@ -42,10 +40,10 @@ public class WeaponManager : UnityEngine.MonoBehaviour
 
     public virtual void Start()
     {
-        if ((UnityScript.Lang.Extensions.get_length(weapons) > 0))
+        if (weapons.Length > 0)
         {
             // All weapons start hidden, so exactly one is active afterwards.
-            for (int weaponIndex = 0; (weaponIndex < UnityScript.Lang.Extensions.get_length(weapons)); weaponIndex++)
+            for (int weaponIndex = 0; weaponIndex < weapons.Length; weaponIndex++)
             {
                 weapons[weaponIndex].weaponScript.getGameObject().SetActive(false);
             }
@@ -63,7 +61,7 @@ public class WeaponManager : UnityEngine.MonoBehaviour
 
     public virtual void Update()
     {
-        if ((UnityScript.Lang.Extensions.get_length(weapons) > 0))
+        if (weapons.Length > 0)
         {
             // Fire is started every frame while "touch" is 1. WeaponGeneric's fireRate cooldown
             // sets the actual rate.
