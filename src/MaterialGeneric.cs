@@ -14,12 +14,12 @@ public class MaterialGeneric : UnityEngine.MonoBehaviour
 
     public virtual void applyDamage(float damage, UnityEngine.RaycastHit hit, bool createDecals)
     {
-        if (createDecals && (bool)decal)
+        if (createDecals && decal)
         {
             ((UnityEngine.GameObject)UnityEngine.Object.Instantiate(decal, hit.point, UnityEngine.Quaternion.identity)).SetActive(true);
         }
 
-        if ((type == MaterialType.reactive || type == MaterialType.reactive_destructable) && (bool)rigidbody)
+        if ((type == MaterialType.reactive || type == MaterialType.reactive_destructable) && rigidbody)
         {
             rigidbody.AddForce((-hit.normal) * damage);
         }

@@ -34,7 +34,7 @@ public class MuffGenerator : UnityEngine.MonoBehaviour
         newPut.SetActive(true);
         // muffRotation is an extra rotation applied after spawning at this transform's rotation.
         newPut.transform.Rotate(muffRotation);
-        if ((bool)newPut.rigidbody)
+        if (newPut.rigidbody)
         {
             newPut.rigidbody.velocity = ((transform.forward) * muffSpeed);
         }

@@ -25,10 +25,8 @@ public class MuzzleFX : UnityEngine.MonoBehaviour
         // Z roll from 0 to 90 × rotationSpeed degrees, i.e. 0 to 45 with the default.
         float randomZRotation = UnityEngine.Random.Range(0f, (90f * rotationSpeed));
         UnityEngine.Vector3 eulerAngles = transform.localEulerAngles;
-        float assignedZ;
-        eulerAngles.z = assignedZ = randomZRotation;
-        UnityEngine.Vector3 assignedAngles;
-        transform.localEulerAngles = assignedAngles = eulerAngles;
+        eulerAngles.z = randomZRotation;
+        transform.localEulerAngles = eulerAngles;
     }
 
     public virtual void Main()

@@ -46,7 +46,7 @@ public class WeaponGeneric : UnityEngine.MonoBehaviour
         }
 
         // Shots start from customEmmiter when one is assigned, otherwise from this object.
-        if ((bool)customEmmiter)
+        if (customEmmiter)
         {
             emmitionTransform = customEmmiter;
         }
@@ -94,17 +94,16 @@ public class WeaponGeneric : UnityEngine.MonoBehaviour
         {
             PlayerPrefs.SetInt("shellflag", 0);
             weaponStatus = WeaponStatus.fire;
-            WeaponType currentType = type;
-            if (currentType == WeaponType.missile)
+            if (type == WeaponType.missile)
             {
-                if ((bool)missile)
+                if (missile)
                 {
                     UnityEngine.Rigidbody missileInstance = (UnityEngine.Rigidbody)UnityEngine.Object.Instantiate(missile, (emmitionTransform.position), (emmitionTransform.rotation));
                     missileInstance.gameObject.SetActive(true);
                     // The random spread is added before scaling, so spread also changes the
                     // missile's speed.
                     missileInstance.velocity = (((emmitionTransform.forward) + (UnityEngine.Random.insideUnitSphere) * spread) * missileSpeed);
-                    if ((bool)(missileInstance.GetComponent(typeof(Missile))))
+                    if (missileInstance.GetComponent(typeof(Missile)))
                     {
                         ((Missile)missileInstance.GetComponent(typeof(Missile))).setDamage(damage);
                     }
@@ -114,7 +113,7 @@ public class WeaponGeneric : UnityEngine.MonoBehaviour
                     UnityEngine.Debug.Log((((("Bullet object is missed! Check: ") + (gameObject.name)))));
                 }
             }
-            else if (currentType == WeaponType.projective)
+            else if (type == WeaponType.projective)
             {
                 if (isFPS)
                 {
@@ -131,10 +130,9 @@ public class WeaponGeneric : UnityEngine.MonoBehaviour
                 }
 
                 UnityEngine.RaycastHit hitInfo;
-                hitInfo = new UnityEngine.RaycastHit();
                 if (UnityEngine.Physics.Raycast(shootingRay, out hitInfo, distance))
                 {
-                    if ((bool)(hitInfo.collider.GetComponent(typeof(MaterialGeneric))))
+                    if (hitInfo.collider.GetComponent(typeof(MaterialGeneric)))
                     {
                         ((MaterialGeneric)hitInfo.collider.GetComponent(typeof(MaterialGeneric))).applyDamage(damage, hitInfo, createDecals);
                     }

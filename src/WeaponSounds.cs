@@ -34,12 +34,11 @@ public class WeaponSounds : UnityEngine.MonoBehaviour
     public virtual void Update()
     {
         weaponStatus = weaponScript.weaponStatus;
-        if ((bool)audio)
+        if (audio)
         {
-            WeaponStatus currentStatus = weaponStatus;
             // While idle, the idle clip restarts whenever the source falls silent. forceIdle cuts
             // another clip short for it.
-            if (currentStatus == WeaponStatus.idle)
+            if (weaponStatus == WeaponStatus.idle)
             {
                 if (!audio.isPlaying)
                 {
@@ -51,7 +50,7 @@ public class WeaponSounds : UnityEngine.MonoBehaviour
                     audio.Stop();
                 }
             }
-            else if (currentStatus == WeaponStatus.fire)
+            else if (weaponStatus == WeaponStatus.fire)
             {
                 // breakFireSound restarts the fire clip on every shot. Without it, a shot waits
                 // for the current sound to finish.
@@ -66,7 +65,7 @@ public class WeaponSounds : UnityEngine.MonoBehaviour
                     audio.Play();
                 }
             }
-            else if (currentStatus == WeaponStatus.reload)
+            else if (weaponStatus == WeaponStatus.reload)
             {
                 // Starts the reload clip unless it is already playing, so a repeated reload status
                 // does not restart it.

@@ -26,12 +26,11 @@ public class mac11animation : UnityEngine.MonoBehaviour
     public virtual void Update()
     {
         weaponStatus = weaponScript.weaponStatus;
-        if ((bool)animation)
+        if (animation)
         {
-            WeaponStatus currentStatus = weaponStatus;
-            if (currentStatus == WeaponStatus.fire)
+            if (weaponStatus == WeaponStatus.fire)
             {
-                if ((bool)fireAnimation)
+                if (fireAnimation)
                 {
                     // Rewinding a clip that is still playing makes rapid shots restart the fire
                     // animation each time.
@@ -43,7 +42,7 @@ public class mac11animation : UnityEngine.MonoBehaviour
                     animation.Play(fireAnimation.name);
                 }
             }
-            else if (currentStatus == WeaponStatus.reload)
+            else if (weaponStatus == WeaponStatus.reload)
             {
                 animation.Play(reloadAnimation.name);
             }

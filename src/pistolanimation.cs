@@ -27,12 +27,11 @@ public class pistolanimation : UnityEngine.MonoBehaviour
     public virtual void Update()
     {
         weaponStatus = weaponScript.weaponStatus;
-        if ((bool)animation)
+        if (animation)
         {
-            WeaponStatus currentStatus = weaponStatus;
-            if (currentStatus == WeaponStatus.fire)
+            if (weaponStatus == WeaponStatus.fire)
             {
-                if ((bool)fireAnimation)
+                if (fireAnimation)
                 {
                     if (animation.IsPlaying(fireAnimation.name))
                     {
@@ -40,17 +39,15 @@ public class pistolanimation : UnityEngine.MonoBehaviour
                     }
 
                     animation.Play(fireAnimation.name);
-                    UnityEngine.Animation sliderAnimation;
                     // The slider plays its default clip on each shot.
-                    sliderAnimation = (UnityEngine.Animation)slider.GetComponent(typeof(UnityEngine.Animation));
+                    UnityEngine.Animation sliderAnimation = (UnityEngine.Animation)slider.GetComponent(typeof(UnityEngine.Animation));
                     sliderAnimation.Play();
                 }
             }
-            else if (currentStatus == WeaponStatus.reload)
+            else if (weaponStatus == WeaponStatus.reload)
             {
-                UnityEngine.Animation magAnimation;
                 // The magazine plays its default clip while reloading.
-                magAnimation = (UnityEngine.Animation)mag.GetComponent(typeof(UnityEngine.Animation));
+                UnityEngine.Animation magAnimation = (UnityEngine.Animation)mag.GetComponent(typeof(UnityEngine.Animation));
                 magAnimation.Play();
             }
         }
