@@ -29,14 +29,14 @@ public class MuffGenerator : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void Activate()
     {
-        UnityEngine.GameObject newPut = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(muff, transform.position, transform.rotation);
+        UnityEngine.GameObject newMuff = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(muff, transform.position, transform.rotation);
         // The spawned copy is activated explicitly, so the muff template can be kept inactive.
-        newPut.SetActive(true);
+        newMuff.SetActive(true);
         // muffRotation is an extra rotation applied after spawning at this transform's rotation.
-        newPut.transform.Rotate(muffRotation);
-        if (newPut.rigidbody)
+        newMuff.transform.Rotate(muffRotation);
+        if (newMuff.rigidbody)
         {
-            newPut.rigidbody.velocity = ((transform.forward) * muffSpeed);
+            newMuff.rigidbody.velocity = ((transform.forward) * muffSpeed);
         }
     }
 
