@@ -34,9 +34,9 @@ public class TraceFX : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void Update()
     {
-        if ((RemainActivityTime <= Time.time))
+        if (RemainActivityTime <= Time.time)
         {
-            if ((z < maxZ))
+            if (z < maxZ)
             {
                 z += speed;
             }

@@ -68,7 +68,7 @@ public class WeaponGeneric : UnityEngine.MonoBehaviour
 
         // A pending reload only starts after the current cooldown ends. It then lasts ReloadTime
         // from that moment.
-        if ((ammo.inReload && !(nextFire >= Time.time)))
+        if (ammo.inReload && !(nextFire >= Time.time))
         {
             weaponStatus = WeaponStatus.reload;
             nextFire = (Time.time + ReloadTime);
@@ -78,7 +78,7 @@ public class WeaponGeneric : UnityEngine.MonoBehaviour
 
     public virtual IEnumerator Fire()
     {
-        if ((ammo.inReload))
+        if (ammo.inReload)
         {
             // A persisted flag: set to 1 when a reload starts, 0 when a shot fires.
             PlayerPrefs.SetInt("shellflag", 1);
@@ -110,7 +110,7 @@ public class WeaponGeneric : UnityEngine.MonoBehaviour
                 }
                 else
                 {
-                    UnityEngine.Debug.Log((((("Bullet object is missed! Check: ") + (gameObject.name)))));
+                    UnityEngine.Debug.Log("Bullet object is missed! Check: " + gameObject.name);
                 }
             }
             else if (type == WeaponType.projective)
@@ -160,7 +160,7 @@ public class WeaponGeneric : UnityEngine.MonoBehaviour
     public virtual void AddAmmo(int ammoAmount)
     {
         int freeSpaceInCurrentMag = ammo.maxInHolder - ammo.currentAmmoInHolder;
-        if ((ammoAmount <= freeSpaceInCurrentMag))
+        if (ammoAmount <= freeSpaceInCurrentMag)
         {
             ammo.incAmmo(ammoAmount);
         }
@@ -168,7 +168,7 @@ public class WeaponGeneric : UnityEngine.MonoBehaviour
         {
             ammo.incAmmo(freeSpaceInCurrentMag);
             ammoAmount -= freeSpaceInCurrentMag;
-            if ((ammoAmount >= ammo.maxInHolder))
+            if (ammoAmount >= ammo.maxInHolder)
             {
                 ammo.addHolder(ammoAmount / ammo.maxInHolder);
             }

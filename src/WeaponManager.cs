@@ -52,7 +52,7 @@ public class WeaponManager : UnityEngine.MonoBehaviour
         }
         else
         {
-            UnityEngine.Debug.Log((((("There are no weapons attached to WeaponManager. Please check object: ") + (gameObject.name)))));
+            UnityEngine.Debug.Log("There are no weapons attached to WeaponManager. Please check object: " + gameObject.name);
         }
 
         // "selectgun" is stored 1-based, so 1 selects index 0.
@@ -65,14 +65,14 @@ public class WeaponManager : UnityEngine.MonoBehaviour
         {
             // Fire is started every frame while "touch" is 1. WeaponGeneric's fireRate cooldown
             // sets the actual rate.
-            if ((PlayerPrefs.GetInt("touch") == 1))
+            if (PlayerPrefs.GetInt("touch") == 1)
             {
                 StartCoroutine_Auto(weapons[activeWeapon].weaponScript.Fire());
             }
         }
         else
         {
-            UnityEngine.Debug.Log((((("There are no weapons attached to WeaponManager. Please check object: ") + (gameObject.name)))));
+            UnityEngine.Debug.Log("There are no weapons attached to WeaponManager. Please check object: " + gameObject.name);
         }
     }
 
@@ -82,7 +82,7 @@ public class WeaponManager : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void ChangeWeapon(int weaponIndex)
     {
-        if ((!weapons[weaponIndex].weaponScript.getGameObject().activeSelf && weapons[weaponIndex].weaponScript.ammo.isEnoughAmmo()))
+        if (!weapons[weaponIndex].weaponScript.getGameObject().activeSelf && weapons[weaponIndex].weaponScript.ammo.isEnoughAmmo())
         {
             weapons[activeWeapon].weaponScript.getGameObject().SetActive(false);
             activeWeapon = weaponIndex;
@@ -97,7 +97,7 @@ public class WeaponManager : UnityEngine.MonoBehaviour
     public virtual void AddAmmoToWeapon(int ammoAmount)
     {
         int freeSpaceInCurrentMag = (weapons[activeWeapon].weaponScript.ammo.maxInHolder - weapons[activeWeapon].weaponScript.ammo.currentAmmoInHolder);
-        if ((ammoAmount <= freeSpaceInCurrentMag))
+        if (ammoAmount <= freeSpaceInCurrentMag)
         {
             weapons[activeWeapon].weaponScript.ammo.incAmmo(ammoAmount);
         }
@@ -105,7 +105,7 @@ public class WeaponManager : UnityEngine.MonoBehaviour
         {
             weapons[activeWeapon].weaponScript.ammo.incAmmo(freeSpaceInCurrentMag);
             ammoAmount -= freeSpaceInCurrentMag;
-            if ((ammoAmount >= weapons[activeWeapon].weaponScript.ammo.maxInHolder))
+            if (ammoAmount >= weapons[activeWeapon].weaponScript.ammo.maxInHolder)
             {
                 weapons[activeWeapon].weaponScript.ammo.addHolder((ammoAmount / weapons[activeWeapon].weaponScript.ammo.maxInHolder));
             }

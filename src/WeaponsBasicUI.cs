@@ -30,10 +30,10 @@ public class WeaponsBasicUI : UnityEngine.MonoBehaviour
     {
         currentWeapon = weaponManager.weapons[weaponManager.activeWeapon];
         // Shown as rounds in holder / holders, e.g. "12/3".
-        primaryAmmoText.text = ((((currentWeapon.weaponScript.ammo.currentAmmoInHolder.ToString()) + ("/"))) + (currentWeapon.weaponScript.ammo.currentHoldersNum.ToString()));
+        primaryAmmoText.text = currentWeapon.weaponScript.ammo.currentAmmoInHolder.ToString() + "/" + currentWeapon.weaponScript.ammo.currentHoldersNum.ToString();
         if (currentWeapon.secondaryWeaponScript)
         {
-            secondaryAmmoText.text = ((((currentWeapon.secondaryWeaponScript.ammo.currentAmmoInHolder.ToString()) + ("/"))) + (currentWeapon.secondaryWeaponScript.ammo.currentHoldersNum.ToString()));
+            secondaryAmmoText.text = currentWeapon.secondaryWeaponScript.ammo.currentAmmoInHolder.ToString() + "/" + currentWeapon.secondaryWeaponScript.ammo.currentHoldersNum.ToString();
         }
         else
         {
