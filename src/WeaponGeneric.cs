@@ -102,7 +102,7 @@ public class WeaponGeneric : UnityEngine.MonoBehaviour
                     missileInstance.gameObject.SetActive(true);
                     // The random spread is added before scaling, so spread also changes the
                     // missile's speed.
-                    missileInstance.velocity = (((emmitionTransform.forward) + (UnityEngine.Random.insideUnitSphere) * spread) * missileSpeed);
+                    missileInstance.velocity = (emmitionTransform.forward + UnityEngine.Random.insideUnitSphere * spread) * missileSpeed;
                     if (missileInstance.GetComponent(typeof(Missile)))
                     {
                         ((Missile)missileInstance.GetComponent(typeof(Missile))).setDamage(damage);
@@ -121,12 +121,12 @@ public class WeaponGeneric : UnityEngine.MonoBehaviour
                     // the emitter.
                     shootingRay = (UnityEngine.Camera.main.ScreenPointToRay(new UnityEngine.Vector3((UnityEngine.Camera.main.pixelWidth / 2), (UnityEngine.Camera.main.pixelHeight / 2), 0f)));
                     // A spread of 0 keeps the exact aim direction. Larger values widen the cone.
-                    shootingRay.direction = (((shootingRay.direction) + (UnityEngine.Random.insideUnitSphere) * spread).normalized);
+                    shootingRay.direction = (shootingRay.direction + UnityEngine.Random.insideUnitSphere * spread).normalized;
                 }
                 else
                 {
                     shootingRay.origin = emmitionTransform.position;
-                    shootingRay.direction = (((emmitionTransform.forward) + (UnityEngine.Random.insideUnitSphere) * spread).normalized);
+                    shootingRay.direction = (emmitionTransform.forward + UnityEngine.Random.insideUnitSphere * spread).normalized;
                 }
 
                 UnityEngine.RaycastHit hitInfo;
