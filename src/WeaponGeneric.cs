@@ -71,7 +71,7 @@ public class WeaponGeneric : UnityEngine.MonoBehaviour
         if (ammo.inReload && !(nextFire >= Time.time))
         {
             weaponStatus = WeaponStatus.reload;
-            nextFire = (Time.time + ReloadTime);
+            nextFire = Time.time + ReloadTime;
             ammo.inReload = false;
         }
     }
@@ -84,7 +84,7 @@ public class WeaponGeneric : UnityEngine.MonoBehaviour
             PlayerPrefs.SetInt("shellflag", 1);
             weaponStatus = WeaponStatus.reload;
             // ReloadTime follows a running cooldown, or starts now once it has passed.
-            nextFire = (Math.Max(nextFire, Time.time) + ReloadTime);
+            nextFire = Math.Max(nextFire, Time.time) + ReloadTime;
             ammo.inReload = false;
         }
 
